@@ -24,10 +24,13 @@ public static class Host
     // Outside the level, s is the Start button and x the Exit button.
     public static void Play(char key)
     {
-        if (SceneManager.GetActiveScene().buildIndex != 1 && key == 's')
-            GameManager.gm.StartGame();
-        if (SceneManager.GetActiveScene().buildIndex != 1 && key == 'x')
-            GameManager.gm.ExitGame();
+        if (SceneManager.GetActiveScene().buildIndex != 1)
+        {
+            if (key == 's')
+                GameManager.gm.StartGame();
+            if (key == 'x')
+                GameManager.gm.ExitGame();
+        }
         Input.SetAxis("Horizontal", key == 'a' ? -1 : key == 'd' ? 1 : 0);
         if (buttons.TryGetValue(key, out string button))
             Input.PressButton(button);
