@@ -11,7 +11,7 @@ namespace UnityEngine
         public static float time { get; private set; }
         public static float fixedDeltaTime => 0.02f;
 
-        internal static void Advance() => time += fixedDeltaTime;
+        internal static void Advance(int steps) => time += steps * fixedDeltaTime;
     }
 
     public static class Input
@@ -22,7 +22,7 @@ namespace UnityEngine
         public static float GetAxis(string axisName) => axes.GetValueOrDefault(axisName);
         public static bool GetButtonDown(string buttonName) => buttonsDown.Contains(buttonName);
 
-        // The host's side: an axis keeps its value until set again; a pressed button is down for the next step only.
+        // The host's side: an axis keeps its value until set again; a pressed button is down for the next frame only.
         public static void SetAxis(string axisName, float value) => axes[axisName] = value;
         public static void PressButton(string buttonName) => buttonsDown.Add(buttonName);
 
@@ -56,24 +56,30 @@ namespace UnityEngine
         }
     }
 
-    // The player loop: the host calls Step once per fixed step of 0.02 s, and it runs each step in Unity's order.
+    // The player loop: the host calls Step once a frame, and it runs the frame in Unity's order. A frame runs the
+    // fixed steps of 0.02 s that fell due in it: the host's frames are one step long, but a frame can hold none or several.
     public static class PlayerLoop
     {
-        public static void Step()
+        public static void Step(int fixedSteps = 1)
         {
             foreach (MonoBehaviour behaviour in Object.FindObjectsOfType<MonoBehaviour>().Where(b => !b.started))
             {
                 behaviour.started = true;
                 behaviour.Send("Start");
             }
+            for (int i = 0; i < fixedSteps; i++)
+            {
+                foreach (GameObject gameObject in GameObject.live.ToArray())
+                    gameObject.SendMessage("FixedUpdate");
+                Physics2D.SendTriggers();
+            }
             foreach (GameObject gameObject in GameObject.live.ToArray())
-                gameObject.SendMessage("FixedUpdate");
-            Physics2D.SendTriggers();
+                gameObject.SendMessage("Update");
             foreach (MonoBehaviour behaviour in Object.FindObjectsOfType<MonoBehaviour>())
                 behaviour.ResumeCoroutines();
             foreach (GameObject gameObject in GameObject.live.ToArray())
                 gameObject.SendMessage("OnGUI");
-            Time.Advance();
+            Time.Advance(fixedSteps);
             Input.ReleaseButtons();
             SceneManager.LoadPending();
         }
