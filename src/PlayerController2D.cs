@@ -17,6 +17,7 @@ public class PlayerController2D : MonoBehaviour
     public LayerMask peopleLayers;
     public LayerMask objectLayers;
     private float nextWhisperTime = 0f;
+    private bool whisperPressed;
     LevelSettings ls;
     Animator anim;
     // Start is called before the first frame update
@@ -25,6 +26,13 @@ public class PlayerController2D : MonoBehaviour
         rb = GetComponent<Rigidbody2D>();
         anim = GetComponent<Animator>();
         ls = FindObjectOfType<LevelSettings>();
+    }
+
+    // Buttons are read once a frame, here, and handled on the next physics step, so a press in a frame with no
+    // physics step or with several is neither lost nor doubled.
+    void Update()
+    {
+        whisperPressed |= Input.GetButtonDown("Whisper");
     }
 
     void FixedUpdate()
@@ -45,14 +53,13 @@ public class PlayerController2D : MonoBehaviour
         // Cooldown between whispers is 1 / whisperRate seconds, so a rate of 2 gives 0.5 s.
         if (Time.time >= nextWhisperTime)
         {
-            // GetButtonDown inside FixedUpdate can miss presses, or register them on more than one
-            // step, depending on frame timing.
-            if (Input.GetButtonDown("Whisper"))
+            if (whisperPressed)
             {
                 Whisper();
                 nextWhisperTime = Time.time + 1f / whisperRate;
             }
         }
+        whisperPressed = false;
     }
 
     void Flip()

@@ -78,7 +78,11 @@ public class GameTests
         Assert.Equal(100f, person.currentCensorValue);
         Assert.Equal(55f, Countdown);
         person.currentCensorValue = 80;
-        Play("......w");
+        Play("......");
+        // A press in a frame without a physics step is whispered on the next step.
+        Input.PressButton("Whisper");
+        PlayerLoop.Step(0);
+        Play(".");
         Assert.Equal(35f, person.currentCensorValue);
         Play("....................");
         Assert.True(person.isFreed);
