@@ -11,6 +11,8 @@ public class LevelSettings : MonoBehaviour
     public Text receivedFreedom;
     public Text countdownTimer;
     private float countdown;
+    private bool cheatPressed;
+    private bool cancelPressed;
     public GameObject[] peopleInLevel;
     private void Awake()
     {
@@ -26,6 +28,14 @@ public class LevelSettings : MonoBehaviour
         // are not counted.
         peopleInLevel = GameObject.FindGameObjectsWithTag("People");
         peopleToBeFreed = peopleInLevel.Length;
+    }
+
+    // Buttons are read once a frame, here, and handled on the next physics step, so a press in a frame with no
+    // physics step or with several is neither lost nor doubled.
+    void Update()
+    {
+        cheatPressed |= Input.GetButtonDown("Cheat");
+        cancelPressed |= Input.GetButtonDown("Cancel");
     }
 
     void FixedUpdate()
@@ -47,8 +57,9 @@ public class LevelSettings : MonoBehaviour
             GameManager.gm.Win();
         }
 
-        if (Input.GetButtonDown("Cheat"))
+        if (cheatPressed)
         {
+            cheatPressed = false;
             Debug.Log("Cheated freedom to all people");
             foreach(GameObject people in peopleInLevel)
             {
@@ -58,8 +69,9 @@ public class LevelSettings : MonoBehaviour
             }
         }
 
-        if (Input.GetButtonDown("Cancel"))
+        if (cancelPressed)
         {
+            cancelPressed = false;
             GameManager.gm.ExitGame();
         }
     }
